@@ -208,7 +208,7 @@ class CWave
 		}
 		for(i=0;i<num_h;i++)
 		{
-			double ss=p[i]*E/2;
+			double ss=Math.Abs(p[i]-(i==0?0.0:p[i-1]))*E/2;
 			d=d+1.0/sn.SN1(ss)/2.0;
 		}
 
@@ -226,7 +226,7 @@ class CWave
 		}
 		for(i=0;i<num_h;i++)
 		{
-			double ss=p[i]*E/2;
+			double ss=Math.Abs(p[i]-(i==0?0.0:p[i-1]))*E/2;
 			d=d+1.0/sn.SN2(ss)/2.0;
 		}
 
@@ -244,7 +244,7 @@ class CWave
 		}
 		for(i=0;i<num_h;i++)
 		{
-			double ss=p[i];
+			double ss=Math.Abs(p[i]-(i==0?0.0:p[i-1]));
 			d=d+1.0/sn.SN3(ss)/2.0;
 		}
 		return d;

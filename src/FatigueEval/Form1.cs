@@ -279,24 +279,29 @@ namespace FatigueEval{
 			{
 				ss=openFileDialog1.FileName;
 				sr=new StreamReader(ss , System.Text.Encoding.Default);
-				s=sr.ReadLine();
-
-				res=s.Split(ch);
-
-				s=res[0];
-				// Malformed or short files throw here and the reader is left open.
-				n=int.Parse(s);
-				wave.NumSet(n);
-				double dt=double.Parse(res[1]);
-				wave.DtSet(dt);
-				for(h=0;h<n;h++)
+				try
 				{
 					s=sr.ReadLine();
-					res=s.Split(ch);
-					wave.DataSet(h,double.Parse(res[0]));
-				}
 
-				sr.Close();
+					res=s.Split(ch);
+
+					s=res[0];
+					// Malformed or short files throw here; the reader is closed all the same.
+					n=int.Parse(s);
+					wave.NumSet(n);
+					double dt=double.Parse(res[1]);
+					wave.DtSet(dt);
+					for(h=0;h<n;h++)
+					{
+						s=sr.ReadLine();
+						res=s.Split(ch);
+						wave.DataSet(h,double.Parse(res[0]));
+					}
+				}
+				finally
+				{
+					sr.Close();
+				}
 			}
 			else
 			{

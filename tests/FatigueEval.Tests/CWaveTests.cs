@@ -58,6 +58,16 @@ public class CWaveTests
 		// NUPEC: damage is 1.5*5/N, where N solves the formula at r in percent.
 		double n=7.5/wave.EvalD3();
 		Assert.Equal(r*100,89.08/Math.Pow(n,0.5414)+0.6158/Math.Pow(n,0.0746),6);
+
+		// Residual peaks a,b are half cycles from zero to a and from a to b: amplitudes 145 and 330.
+		double a=145.0/(2.07e5/2);
+		double b=-185.0/(2.07e5/2);
+		wave=Load(0,a,0,b,0);
+		wave.hloop();
+		Assert.Equal(0.5/60000+0.5/5000,wave.EvalD(),12);
+		Assert.Equal(0.5/600000+0.5/5000,wave.EvalD2(),12);
+		Csn sn=new Csn();
+		Assert.Equal(0.5/sn.SN3(a)+0.5/sn.SN3(a-b),wave.EvalD3(),12);
 	}
 
 	[Fact]
