@@ -19,10 +19,7 @@ class Csn
 	private void TableSet()
 	{
 		double[] ss=null;
-		double[] ss1=null;
-		double[] ss2=null;
 		double[] nn1=null;
-		double[] nn2=null;
 
 		ss=new double[num1];
 
@@ -72,7 +69,6 @@ class Csn
         ss[43] = 2250;
         ss[44] = 2700;
         ss[45] = 4000;
-        ss1 = ss;
         nn1 = new double[num1];
 
         nn1[0] = 1000000;
@@ -124,58 +120,56 @@ class Csn
 
 		// sn1 keeps these arrays by reference, so ss and nn1 are reassigned below instead of
 		// rewritten in place.
-		sn1.SetData(ss1 , nn1);
+		sn1.SetData(ss , nn1);
 
-		nn2=new double[num2];
+		ss=new double[num2];
 
-		nn2[0]=136;
-		nn2[1]=138;
-		nn2[2]=140;
-		nn2[3]=142;
-		nn2[4]=145;
-		nn2[5]=152;
-		nn2[6]=155;
-		nn2[7]=158;
-		nn2[8]=165;
-		nn2[9]=180;
-		nn2[10]=182;
-		nn2[11]=185;
-		nn2[12]=190;
-		nn2[13]=195;
-		nn2[14]=202;
-		nn2[15]=210;
-        nn2[16] = 220;
-        nn2[17] = 245;
-        nn2[18] = 300;
-        nn2[19] = 304;
-        nn2[20] = 308;
-        nn2[21] = 312;
-        nn2[22] = 320;
-        nn2[23] = 330;
-        nn2[24] = 355;
-        nn2[25] = 380;
-        nn2[26] = 420;
-        nn2[27] = 540;
-        nn2[28] = 570;
-        nn2[29] = 590;
-        nn2[30] = 620;
-        nn2[31] = 650;
-        nn2[32] = 690;
-        nn2[33] = 740;
-        nn2[34] = 800;
-        nn2[35] = 900;
-        nn2[36] = 1180;
-        nn2[37] = 1230;
-        nn2[38] = 1310;
-        nn2[39] = 1380;
-        nn2[40] = 1450;
-        nn2[41] = 1550;
-        nn2[42] = 1700;
-        nn2[43] = 1900;
-        nn2[44] = 2200;
-        nn2[45] = 2900;
-
-        ss2 = nn2;
+		ss[0]=136;
+		ss[1]=138;
+		ss[2]=140;
+		ss[3]=142;
+		ss[4]=145;
+		ss[5]=152;
+		ss[6]=155;
+		ss[7]=158;
+		ss[8]=165;
+		ss[9]=180;
+		ss[10]=182;
+		ss[11]=185;
+		ss[12]=190;
+		ss[13]=195;
+		ss[14]=202;
+		ss[15]=210;
+        ss[16] = 220;
+        ss[17] = 245;
+        ss[18] = 300;
+        ss[19] = 304;
+        ss[20] = 308;
+        ss[21] = 312;
+        ss[22] = 320;
+        ss[23] = 330;
+        ss[24] = 355;
+        ss[25] = 380;
+        ss[26] = 420;
+        ss[27] = 540;
+        ss[28] = 570;
+        ss[29] = 590;
+        ss[30] = 620;
+        ss[31] = 650;
+        ss[32] = 690;
+        ss[33] = 740;
+        ss[34] = 800;
+        ss[35] = 900;
+        ss[36] = 1180;
+        ss[37] = 1230;
+        ss[38] = 1310;
+        ss[39] = 1380;
+        ss[40] = 1450;
+        ss[41] = 1550;
+        ss[42] = 1700;
+        ss[43] = 1900;
+        ss[44] = 2200;
+        ss[45] = 2900;
 
         // A new array is required here; refilling the old nn1 would change the cycle column sn1
         // already holds.
@@ -227,25 +221,19 @@ class Csn
         nn1[43] = 30;
         nn1[44] = 20;
         nn1[45] = 10;
-        sn2.SetData(ss2 , nn1);
+        sn2.SetData(ss , nn1);
 	}
 	private double f(double x)
 	{
-		double z;
         // Root of f is the cycle count whose amplitude equals dE; fd is its derivative for Newton
         // steps.
-        double fx = 89.08 / Math.Pow(x, 0.5414) + (0.6158 / Math.Pow(x, 0.0746)) - dE;
-        z = fx;
-		return z;
+        return 89.08 / Math.Pow(x, 0.5414) + (0.6158 / Math.Pow(x, 0.0746)) - dE;
 	}
 	
 //---------------	
 	private double fd(double x)
 	{
-		double z;
-        double fdx = -(89.08 * 0.5414 / Math.Pow(x, 1.5414)) + (-0.6158 * 0.0746 / Math.Pow(x, 1.0746));
-  	    z=fdx;
-		return z;
+        return -(89.08 * 0.5414 / Math.Pow(x, 1.5414)) + (-0.6158 * 0.0746 / Math.Pow(x, 1.0746));
 	}
 	public Csn()
 	{
