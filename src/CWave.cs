@@ -26,14 +26,14 @@ class CWave
 	/// </summary>
 	private void peak(double[] y,double[] res)
 	{
-		double x;
+		double b;
 		double a=(y[0]+y[2]-2.0*y[1])/2.0;
 
-		x=-(y[0]-y[2])/2.0;
+		b=-(y[0]-y[2])/2.0;
 
 		double c=y[1];
-		res[0]=-x/2.0/a;
-		res[1]=c-(x*x)/4.0/a;
+		res[0]=-b/2.0/a;
+		res[1]=c-(b*b)/4.0/a;
 	}
 	public CWave()
 	{
@@ -96,7 +96,6 @@ class CWave
 		j=j+1;
 		num=j;
 
-		i=0;
 		peak_num=0;
 		for(i=0;i<num-2;i++)
 		{
@@ -167,7 +166,6 @@ class CWave
 		int j;
 		i=0;
 		j=0;
-		k=0;
 		for(k=0;k<peak_num;k++)
 		{
 			i=i+1;
@@ -178,8 +176,8 @@ class CWave
 			while(i>2)
 			{
 				ss=Math.Abs(p[i-2]-p[i-3]);
-				double sseki=Math.Abs(p[i-1]-p[i-2]);
-				if(ss>sseki) 
+				double ss_new=Math.Abs(p[i-1]-p[i-2]);
+				if(ss>ss_new) 
 				{
 					break;
 				}
