@@ -65,32 +65,32 @@ class CInterp
 	{
 		int i;
         double[] y1=null;
-        double[] yobuf=null;
+        double[] y2=null;
         int j,k;
         double h,a,b,sa,c,sb;
         double ds;
         int n;
 
 		y1=new double[num];
-        yobuf=new double[num];
+        y2=new double[num];
 
       if (yp1 > 9.9e29)
 	  {
 		y1[0]=0.0;
-		yobuf[0]=0.0;
+		y2[0]=0.0;
 	  }
 
       else
       {
-        yobuf[0] = -0.5;
+        y2[0] = -0.5;
         y1[0] = (3.0 / (x[1] - x[0])) * ((y[1] - y[0]) / (x[1] - x[0]) - yp1);
        }
 
       for (i = 1; i <= num-2; i++)
       {
          sa = (x[i] - x[i - 1]) / (x[i + 1] - x[i - 1]);
-         sb = (sa * yobuf[i - 1]) + 2.0;
-         yobuf[i] = (sa - 1.0) / sb;
+         sb = (sa * y2[i - 1]) + 2.0;
+         y2[i] = (sa - 1.0) / sb;
          y1[i] = (y[i + 1] - y[i]) / (x[i + 1] - x[i]) - (y[i] - y[i - 1]) / (x[i] - x[i - 1]);
          y1[i] = (6.0 * y1[i] / (x[i + 1] - x[i - 1]) - sa * y1[i - 1]) / sb;
       }
@@ -107,10 +107,10 @@ class CInterp
         }
 
       // With both natural ends a and b are zero, so the last second derivative is 0.
-      yobuf[num-1] = (a - b * y1[num-2]) / (b * yobuf[num-2] + 1.0);
+      y2[num-1] = (a - b * y1[num-2]) / (b * y2[num-2] + 1.0);
       for (k = num-2; k >= 0; k--)
       {
-         yobuf[k] = yobuf[k] * yobuf[k + 1] + y1[k];
+         y2[k] = y2[k] * y2[k + 1] + y1[k];
       }
 
       j = 0;
@@ -126,7 +126,7 @@ class CInterp
 		h=x[i]-x[j];
       	a = (x[i] - xi) / h;
       	b = (xi - x[j]) / h;
-        ds=(a*y[j] + b * y[i] + ((a * a * a - a) * yobuf[j] + (b * b * b - b) * yobuf[i]) * (h * h) / 6.0);
+        ds=(a*y[j] + b * y[i] + ((a * a * a - a) * y2[j] + (b * b * b - b) * y2[i]) * (h * h) / 6.0);
         return ds;
 	}	
 //------------
