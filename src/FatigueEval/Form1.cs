@@ -263,22 +263,16 @@ namespace FatigueEval{
 
 			System.IO.StreamWriter f;
 
-			char[] ch=null;
+			char[] ch={','};
 
 			StreamReader sr=null;
-			
-			string ss;
-
-			ss= ",";
-			ch=ss.ToCharArray();
 
 			openFileDialog1.FileName="*.csv";
 
 
 			if(openFileDialog1.ShowDialog()==DialogResult.OK)
 			{
-				ss=openFileDialog1.FileName;
-				sr=new StreamReader(ss , System.Text.Encoding.Default);
+				sr=new StreamReader(openFileDialog1.FileName , System.Text.Encoding.Default);
 				try
 				{
 					s=sr.ReadLine();
@@ -327,7 +321,6 @@ namespace FatigueEval{
 				double x;
 				s=wave.PeakNum().ToString();
 				f.Write(s+"\r\n");
-				n=0;
 				for(n=0;n<wave.PeakNum();n++)
 				{
 					x=wave.PeakData(n);
@@ -346,9 +339,6 @@ namespace FatigueEval{
 			System.Windows.Forms.SaveFileDialog fd=null;
 			System.IO.StreamWriter f=null;
 
-			s=null;
-			// Calling hloop twice reuses the already reduced stack; run peak extraction again
-			// first.
 			wave.hloop();
 			fd=new SaveFileDialog();
 			fd.AddExtension=true;
@@ -363,8 +353,6 @@ namespace FatigueEval{
 
 				double mean;
 				double range;
-				double sig;
-				double sign;
 				// Each full cycle is written as two half cycles, hence twice the range count.
 				int num=wave.RangeNum()*2+wave.HanpaNum();
 
@@ -383,9 +371,7 @@ namespace FatigueEval{
 				
 				// The first residual half wave is written as the value and half of it, measured
 				// from zero.
-				sign=wave.HanpaData(0)/2;
-				sig=wave.HanpaData(0);
-				s=sig+","+sign+"\r\n";
+				s=wave.HanpaData(0)+","+wave.HanpaData(0)/2+"\r\n";
 				f.Write(s);
 
 				// Residual stack must be non-empty; HanpaData(0) is read even with no peaks.
@@ -393,9 +379,7 @@ namespace FatigueEval{
 				{
 					range=Math.Abs(wave.HanpaData(i+1)-wave.HanpaData(i));
 					mean=(wave.HanpaData(i+1)+wave.HanpaData(i))/2;
-					sign=mean;
-					sig=range;
-					s=sig+","+sign+"\r\n";
+					s=range+","+mean+"\r\n";
 					f.Write(s);
 				}
 				f.Close();
@@ -407,18 +391,17 @@ namespace FatigueEval{
 		private void Eval_Click(object sender, System.EventArgs e)
 		{
 			// Only one radio button is checked, so at most one damage sum is shown.
-			bool b1=true;
-			if(radioButton1.Checked==b1)
+			if(radioButton1.Checked)
 			{
 				double dd=wave.EvalD();
 				textDamage.Text=dd.ToString();
 			}
-			if(radioButton2.Checked==b1)
+			if(radioButton2.Checked)
 			{
 				double dd2=wave.EvalD2();
 				textDamage.Text=dd2.ToString();
 			}
-			if(radioButton3.Checked==b1)
+			if(radioButton3.Checked)
 			{
 				double dd3=wave.EvalD3();
 				textDamage.Text=dd3.ToString();
